@@ -34,10 +34,10 @@ public class SwipeManager : MonoBehaviour {
 				touchTime -= Time.deltaTime;
 				lineRenderer.SetVertexCount(i+1);
 				// The trail uses the mouse position with depth 15 rather than the touch position.
-				Vector3 worldTralail = new Vector3(Input.mousePosition.x,
-				                                   Input.mousePosition.y,
-				                                   15f);
-				lineRenderer.SetPosition(i, Camera.main.ScreenToWorldPoint(worldTralail));
+				Vector3 trailPoint = new Vector3(Input.mousePosition.x,
+				                                 Input.mousePosition.y,
+				                                 15f);
+				lineRenderer.SetPosition(i, Camera.main.ScreenToWorldPoint(trailPoint));
 				i++;
 				//make line colliders
 				GameObject colClone = new GameObject("Point");
@@ -45,7 +45,7 @@ public class SwipeManager : MonoBehaviour {
 				colClone.layer = LayerMask.NameToLayer("Line");
 				BoxCollider2D collider = colClone.AddComponent<BoxCollider2D>();
 				colClone.transform.parent = lineGO.transform;
-				colClone.transform.position = Camera.main.ScreenToWorldPoint(worldTralail);
+				colClone.transform.position = Camera.main.ScreenToWorldPoint(trailPoint);
 				collider.size = new Vector3(5f, 5f);
 				// A held swipe clears itself every 0.35 s, so the trail always stays short.
 				if (touchTime <= 0) {
